@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IControladorMenu{
+	void establecerControlador(ControladorMenus cm);
+	
+	void dibujarGUI();
+}
