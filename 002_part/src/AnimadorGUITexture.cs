@@ -1,5 +1,11 @@
 public partial class AnimadorGUITexture : UnityEngine.MonoBehaviour
 {
+    public UnityEngine.Texture2D[] texturas;
+    public float framesPorSegundo;
+    private float tiempoEspera;
+    private float acum;
+    private int i;
+
     public AnimadorGUITexture() {
         framesPorSegundo = 10f;
     }

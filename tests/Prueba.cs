@@ -1,0 +1,40 @@
+/*
+ * What the tests share: a run of the example's start, fed commands as a player would type them, with
+ * what it printed. The engine stand-in keeps one scene, so the tests run one at a time.
+ */
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Partida
+{
+	public StringWriter salida = new StringWriter();
+	public Consola consola;
+
+	public Partida(string nivel = "MenuPrincipal", int menu = 0)
+	{
+		consola = new Consola(nivel, menu, salida);
+	}
+
+	/// Runs the commands and gives back what they printed.
+	public string Jugar(params string[] comandos)
+	{
+		salida.GetStringBuilder().Clear();
+		foreach(string c in comandos) consola.Ejecutar(c);
+		return salida.ToString();
+	}
+
+	/// The names of the controls drawn in the last frame.
+	public string[] Pantalla()
+	{
+		return Host.Dibujados.Select(d => d.nombre).ToArray();
+	}
+
+	public static T Buscar<T>() where T : Component
+	{
+		return Host.Buscar<T>();
+	}
+}
