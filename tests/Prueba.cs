@@ -11,6 +11,9 @@ using Xunit;
 
 public class Partida
 {
+	/// From the flight's start: down onto the ground, then braking to a stop beside area A.
+	public static readonly string[] aterrizarJuntoAA = { "wait 2", "axis Vertical 0.5", "wait 1", "axis Vertical 0", "wait 1.5", "hold estiloBotonFrenar 4" };
+
 	public StringWriter salida = new StringWriter();
 	public Consola consola;
 
@@ -33,8 +36,13 @@ public class Partida
 		return Host.Dibujados.Select(d => d.nombre).ToArray();
 	}
 
-	public static T Buscar<T>() where T : Component
+	public static GameObject Objeto(string nombre)
 	{
-		return Host.Buscar<T>();
+		return Host.ObjetosActivos.FirstOrDefault(o => o.name == nombre);
+	}
+
+	public static int Contar(string texto, string parte)
+	{
+		return texto.Split('\n').Count(l => l == parte);
 	}
 }
