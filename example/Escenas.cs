@@ -82,7 +82,7 @@ public static class Escenas
 		area.flecha = flecha.transform;
 		GameObject zona = Objeto("Zona" + nombre, posicion + new Vector3(0, 20, 0), go.transform);
 		zona.AddComponent<TriggerActivadorZona>();
-		Caja(zona, new Vector3(60, 40, 60), true);
+		Caja(zona, new Vector3(60, 40, 80), true);
 		return area;
 	}
 
