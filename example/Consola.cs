@@ -47,7 +47,18 @@ public class Consola
 
 	public void Ejecutar(string linea)
 	{
-		string[] p = linea.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		try
+		{
+			Orden(linea.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), linea);
+		}
+		catch(FormatException)
+		{
+			salida.WriteLine("unknown command: " + linea);
+		}
+	}
+
+	private void Orden(string[] p, string linea)
+	{
 		if(p.Length == 0) return;
 		if((p[0] == "click" || p[0] == "hold") && p.Length > 1)
 		{

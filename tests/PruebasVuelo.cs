@@ -22,6 +22,9 @@ public class PruebasVuelo
 		Assert.DoesNotContain("estiloGameOver", p.Pantalla());
 		Assert.Equal("sound: seleccion\n", p.Jugar("wait 4.5", "wait 2"));
 		Assert.Contains("estiloGameOver", p.Pantalla());
+		Vector3 parado = Partida.Objeto("Avion").transform.position;
+		p.Jugar("wait 1");
+		Assert.Equal(parado, Partida.Objeto("Avion").transform.position);
 	}
 
 	[Fact]

@@ -12,13 +12,13 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
-		public Collider collider;
+		internal float distance;
+		internal Collider collider;
 	}
 
 	public class ControllerColliderHit
 	{
-		public Collider collider;
+		internal Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
@@ -28,7 +28,6 @@ namespace UnityEngine
 
 	public abstract class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 
 		/// Half the size of the box that stands for this collider.
@@ -41,7 +40,7 @@ namespace UnityEngine
 			return Math.Abs(d.x) < m.x && Math.Abs(d.y) < m.y && Math.Abs(d.z) < m.z;
 		}
 
-		internal bool Presente { get { return enabled && !destruido && gameObject.enEscena && gameObject.activoEnJerarquia; } }
+		internal bool Presente { get { return !destruido && gameObject.enEscena && gameObject.activoEnJerarquia; } }
 
 		internal void Avisar(string mensaje, object argumento)
 		{
