@@ -181,7 +181,6 @@ namespace UnityEngine
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) { return De(Num.Quaternion.Concatenate(b.N, a.N)); }
 		public static Vector3 operator *(Quaternion q, Vector3 v) { return Vector3.De(Num.Vector3.Transform(v.N, q.N)); }
-		public override string ToString() { return eulerAngles.ToString(); }
 	}
 
 	public static class Mathf
