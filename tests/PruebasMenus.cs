@@ -8,8 +8,11 @@ public class PruebasMenus
 	{
 		Partida p = new Partida();
 		Assert.Equal(new[] { "estiloFondo", "estiloLogo", "estiloPlay", "estiloOptions" }, p.Pantalla());
-		Assert.Equal("level: VueloAndroid\n", p.Jugar("click estiloPlay"));
+		Assert.Equal("", p.Jugar("click estiloPlay"));
 		Assert.Equal(new[] { "estiloFondo", "estiloLogo", "estiloPlay", "estiloOptions", "fondoCargando", "spinner1" }, p.Pantalla());
+		Assert.Equal("", p.Jugar("wait 0.9667"));
+		Assert.Null(Partida.Objeto("Avion"));
+		Assert.Equal("level: VueloAndroid\n", p.Jugar("wait 0.0333"));
 		Assert.NotNull(Partida.Objeto("Avion"));
 	}
 
@@ -25,9 +28,10 @@ public class PruebasMenus
 	public void M1_WhileLoadingPlayAndOptionsDoNothingMore()
 	{
 		Partida p = new Partida();
-		Escenas.menus.cargando = true;
-		Assert.Equal("", p.Jugar("wait 0.1", "click estiloOptions", "click estiloPlay", "wait 0.1"));
+		Assert.Equal("", p.Jugar("click estiloPlay", "wait 0.1", "click estiloOptions", "click estiloPlay", "wait 0.1"));
 		Assert.Equal(0, Escenas.menus.menuActivo);
+		Assert.DoesNotContain("estiloAudio", p.Pantalla());
+		Assert.Equal("level: VueloAndroid\n", p.Jugar("wait 2"));
 	}
 
 	[Fact]
@@ -67,8 +71,9 @@ public class PruebasMenus
 	public void M4_CollectModeLoadsTheFlightAndBackBarGoesToTheMainMenu()
 	{
 		Partida p = new Partida("MenuPrincipal", 1);
-		Assert.Equal("level: VueloAndroid\n", p.Jugar("click estiloCollectMode"));
+		Assert.Equal("", p.Jugar("click estiloCollectMode"));
 		Assert.Contains("fondoCargando", p.Pantalla());
+		Assert.Equal("level: VueloAndroid\n", p.Jugar("wait 1"));
 		p = new Partida("MenuPrincipal", 1);
 		Assert.Equal("sound: volver\n", p.Jugar("click estiloBackBar", "wait 0.1"));
 		Assert.Contains("estiloPlay", p.Pantalla());
@@ -97,14 +102,14 @@ public class PruebasMenus
 	public void M7_LoadingOverlayDrawsTheBoxThenTheSpinnerFrameByFrameAndWraps()
 	{
 		Partida p = new Partida();
-		Escenas.menus.cargando = true;
 		Partida.Objeto("Cargador").GetComponent<AnimadorGUITexture>().framesPorSegundo = 8;
 		string visto = "";
+		p.Jugar("click estiloPlay");
 		for(int i = 0; i < 17; i++)
 		{
-			p.Jugar("wait 0.0333");
 			Assert.Equal("fondoCargando", p.Pantalla()[4]);
 			visto += p.Pantalla()[5].Substring(7);
+			p.Jugar("wait 0.0333");
 		}
 		// 1/8 s is more than three frames of 1/30 s and less than four.
 		Assert.Equal("11122223333444411", visto);

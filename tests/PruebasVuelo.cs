@@ -116,12 +116,12 @@ public class PruebasVuelo
 	{
 		Partida p = new Partida("VueloAndroid");
 		p.Jugar(Partida.aterrizarJuntoAA);
-		p.Jugar("click estiloBotonPausa", "wait 0.1", "click estiloBotonMainMenu", "wait 0.1", "click estiloPlay");
+		p.Jugar("click estiloBotonPausa", "wait 0.1", "click estiloBotonMainMenu", "wait 1.1", "click estiloPlay", "wait 1");
 		Assert.Contains("text: Suvivors: 3/8\n", p.Jugar("wait 0.1", "show"));
 		Assert.Null(Partida.Objeto("SobrevivienteAreaA_0"));
 		Assert.Null(Partida.Objeto("FlechaAreaA"));
-		p.Jugar("click estiloBotonPausa", "wait 0.1", "click estiloBotonMainMenu", "wait 0.1", "click estiloOptions", "wait 0.1",
-			"click estiloResetTargets", "click estiloBackBar", "wait 0.1", "click estiloPlay");
+		p.Jugar("click estiloBotonPausa", "wait 0.1", "click estiloBotonMainMenu", "wait 1.1", "click estiloOptions", "wait 0.1",
+			"click estiloResetTargets", "click estiloBackBar", "wait 0.1", "click estiloPlay", "wait 1");
 		Assert.Contains("text: Suvivors: 0/8\n", p.Jugar("wait 0.1", "show"));
 		Assert.NotNull(Partida.Objeto("SobrevivienteAreaA_0"));
 	}
@@ -135,7 +135,7 @@ public class PruebasVuelo
 			PlayerPrefs.SetInt("SobrevivienteAreaA_" + i, 1);
 			PlayerPrefs.SetInt("SobrevivienteAreaB_" + i, 1);
 		}
-		p.Jugar("click estiloPlay");
+		p.Jugar("click estiloPlay", "wait 1");
 		string ronda = p.Jugar("wait 0.1", "show");
 		Assert.Contains("text: Suvivors: 8/8\n", ronda);
 		Assert.DoesNotContain("sound: sobreviviente", ronda);
@@ -201,8 +201,9 @@ public class PruebasVuelo
 		Assert.Equal("sound: motor\nsound: volver\n", p.Jugar("click estiloBotonDespausar", "wait 0.1"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Contains("estiloBotonAcelerar", p.Pantalla());
-		Assert.Equal("level: MenuPrincipal\n", p.Jugar("click estiloBotonPausa", "wait 0.1", "click estiloBotonMainMenu").Split("sound: seleccion\n")[1]);
+		Assert.Equal("sound: seleccion\n", p.Jugar("click estiloBotonPausa", "wait 0.1", "click estiloBotonMainMenu").Split("sound stopped: motor\n")[1]);
 		Assert.Contains("fondoCargando", p.Pantalla());
+		Assert.Equal("level: MenuPrincipal\n", p.Jugar("wait 1"));
 	}
 
 	[Fact]
@@ -212,12 +213,14 @@ public class PruebasVuelo
 		p.Jugar(Partida.aterrizarJuntoAA);
 		p.Jugar("wait 7", "hold estiloBotonFrenar 4", "wait 5");
 		Assert.Contains("estiloWin", p.Pantalla());
-		Assert.Equal("level: VueloAndroid\n", p.Jugar("click estiloTryAgain"));
+		Assert.Equal("", p.Jugar("click estiloTryAgain"));
 		Assert.Contains("fondoCargando", p.Pantalla());
+		Assert.Equal("level: VueloAndroid\n", p.Jugar("wait 1"));
 		p.Jugar("wait 67");
 		Assert.Contains("estiloGameOver", p.Pantalla());
-		Assert.Equal("level: MenuPrincipal\n", p.Jugar("click estiloMainMenu"));
+		Assert.Equal("", p.Jugar("click estiloMainMenu"));
 		Assert.Contains("fondoCargando", p.Pantalla());
+		Assert.Equal("level: MenuPrincipal\n", p.Jugar("wait 1"));
 	}
 
 	[Fact]

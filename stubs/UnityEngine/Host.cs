@@ -27,7 +27,7 @@ namespace UnityEngine
 		internal static List<Object> porDestruir = new List<Object>();
 		internal static List<Corrutina> corrutinas = new List<Corrutina>();
 		static Dictionary<string, Action> niveles = new Dictionary<string, Action>();
-		static string nivelPedido;
+		static List<(string nombre, int cuadro)> pedidos = new List<(string, int)>();
 		static int cuadro;
 		static Dictionary<(Type, string), MethodInfo> metodos = new Dictionary<(Type, string), MethodInfo>();
 
@@ -39,7 +39,7 @@ namespace UnityEngine
 			porDestruir.Clear();
 			corrutinas.Clear();
 			niveles.Clear();
-			nivelPedido = null;
+			pedidos.Clear();
 			Time.Avanzar(true);
 			Time.timeScale = 1;
 			Input.acceleration = new Vector3(0, 0, -1);
@@ -67,7 +67,8 @@ namespace UnityEngine
 			niveles[nombre]();
 		}
 
-		internal static void PedirNivel(string nombre) { nivelPedido = nombre; }
+		/// Asks for a level: it replaces the scene at the end of the 30th frame after this one.
+		internal static void PedirNivel(string nombre) { pedidos.Add((nombre, cuadro + 30)); }
 
 		/// Keeps a template out of the scene: it never runs, only its clones do.
 		public static void HacerPrefab(GameObject go) { go.esPrefab = true; }
@@ -111,7 +112,7 @@ namespace UnityEngine
 		static bool Corre(MonoBehaviour b) { return b.enabled && !b.destruido && b.gameObject.activoEnJerarquia; }
 
 		/// One frame: Awake, Start, Update, coroutines, LateUpdate, the physics step, OnGUI, what was
-		/// destroyed goes, and a requested level replaces the scene.
+		/// destroyed goes, and a level asked for 30 frames ago replaces the scene.
 		public static void Cuadro()
 		{
 			cuadro++;
@@ -134,11 +135,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in todos) if (Corre(b)) b.Mensaje("OnGUI");
 			foreach (Object o in porDestruir) Quitar(o);
 			porDestruir.Clear();
-			if (nivelPedido != null)
+			foreach ((string nombre, int cuadro) pedido in pedidos.Where(p => p.cuadro <= cuadro).ToList())
 			{
-				string nombre = nivelPedido;
-				nivelPedido = null;
-				CargarNivel(nombre);
+				pedidos.Remove(pedido);
+				CargarNivel(pedido.nombre);
 			}
 		}
 

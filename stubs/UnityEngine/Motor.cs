@@ -62,7 +62,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		/// The level replaces the scene at the end of the frame.
+		/// Loads in the background: the level replaces the scene at the end of the 30th frame after this one.
 		public static void LoadLevelAsync(string levelName) { Host.PedirNivel(levelName); }
 
 		public static void OpenURL(string url) { Host.Salida.WriteLine("url: " + url); }
