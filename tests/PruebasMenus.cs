@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -35,14 +36,17 @@ public class PruebasMenus
 	}
 
 	[Fact]
-	public void M2_AudioToggleTurnsSoundOnWithABeepThenMutesWhatFollows()
+	public void M2_AudioToggleTurnsSoundOnWithABeepMutesWhatFollowsAndOnAgainHearsWhatWaited()
 	{
 		Partida p = new Partida("MenuPrincipal", 2);
 		AudioListener.volume = 0.5f;
 		Assert.Equal("sound: seleccion\n", p.Jugar("click estiloAudio"));
 		Assert.Equal((1f, false), (AudioListener.volume, AudioListener.pause));
-		Assert.Equal("", p.Jugar("click estiloAudio", "click estiloResetTargets", "click estiloCreditos"));
+		Assert.Equal("", p.Jugar("click estiloAudio", "click estiloResetTargets", "click estiloCreditos", "wait 0.1", "click estiloBackBar", "wait 0.1"));
 		Assert.Equal((0f, true), (AudioListener.volume, AudioListener.pause));
+		// Reset targets, Credits and Back waited; the toggle's beep comes last.
+		Assert.Equal(string.Concat(Enumerable.Repeat("sound: seleccion\n", 4)), p.Jugar("click estiloAudio"));
+		Assert.Equal((1f, false), (AudioListener.volume, AudioListener.pause));
 	}
 
 	[Fact]

@@ -46,6 +46,7 @@ namespace UnityEngine
 			Input.ejes.Clear();
 			PlayerPrefs.valores.Clear();
 			AudioListener.volume = 1;
+			AudioListener.enEspera.Clear();
 			AudioListener.pause = false;
 			GUI.dibujados.Clear();
 			GUI.toque = null;

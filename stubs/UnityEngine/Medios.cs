@@ -84,32 +84,56 @@ namespace UnityEngine
 			if (AudioListener.volume > 0 && !AudioListener.pause) Host.Salida.WriteLine(que);
 		}
 
+		/// What starts while the listener is paused waits for the pause to be cleared.
+		void Empezar(string que)
+		{
+			if (AudioListener.pause) AudioListener.enEspera.Add((this, que));
+			else Oir(que);
+		}
+
 		bool Activa { get { return enabled && gameObject.activoEnJerarquia; } }
 
 		public void Play()
 		{
 			if (!Activa) return;
 			sonando = true;
-			Oir("sound: " + clip.name);
+			Empezar("sound: " + clip.name);
 		}
 
 		public void Stop()
 		{
 			if (!sonando) return;
 			sonando = false;
+			AudioListener.enEspera.RemoveAll(e => ReferenceEquals(e.fuente, this));
 			Oir("sound stopped: " + clip.name);
 		}
 
 		public void PlayOneShot(AudioClip clip)
 		{
-			if (Activa) Oir("sound: " + clip.name);
+			if (Activa) Empezar("sound: " + clip.name);
 		}
 	}
 
 	public class AudioListener : Behaviour
 	{
+		internal static List<(AudioSource fuente, string que)> enEspera = new List<(AudioSource, string)>();
+		static bool pausado;
+
 		public static float volume { get; set; } = 1;
-		public static bool pause { get; set; }
+
+		/// Clearing the pause lets what its sources started meanwhile be heard, if the volume is above 0.
+		public static bool pause
+		{
+			get { return pausado; }
+			set
+			{
+				pausado = value;
+				if (pausado) return;
+				foreach ((AudioSource fuente, string que) e in enEspera)
+					if (e.fuente && volume > 0) Host.Salida.WriteLine(e.que);
+				enEspera.Clear();
+			}
+		}
 	}
 
 	/// A perspective camera, 60 degrees of vertical field of view, with the screen's aspect.
