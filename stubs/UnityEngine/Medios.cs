@@ -72,7 +72,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// The speaker: what is played is printed, unless the listener is muted or paused.
+	/// The speaker: what is played is printed, unless the listener is muted; what starts while it is paused waits.
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
