@@ -78,7 +78,7 @@ public static class Escenas
 		area.radioDistribucionSobrevivientes = 8;
 		area.prefabSobrevivientes = new GameObject[] { prefab };
 		GameObject flecha = Objeto("Flecha" + nombre, posicion + new Vector3(0, 15, 0), go.transform);
-		flecha.AddComponent<MirarAlPiso>().offset = Vector3.zero;
+		flecha.AddComponent<MirarAlPiso>();
 		area.flecha = flecha.transform;
 		GameObject zona = Objeto("Zona" + nombre, posicion + new Vector3(0, 20, 0), go.transform);
 		zona.AddComponent<TriggerActivadorZona>();

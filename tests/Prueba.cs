@@ -13,6 +13,8 @@ public class Partida
 {
 	/// From the flight's start: down onto the ground, then braking to a stop beside area A.
 	public static readonly string[] aterrizarJuntoAA = { "wait 2", "axis Vertical 0.5", "wait 1", "axis Vertical 0", "wait 1.5", "hold estiloBotonFrenar 4" };
+	/// The same landing, but Brake let go while area A's survivors are still on their way: the plane takes off again.
+	public static readonly string[] despegarConAlgunosRecogidos = { "wait 2", "axis Vertical 0.5", "wait 1", "axis Vertical 0", "wait 1.5", "hold estiloBotonFrenar 1.6", "wait 1" };
 
 	public StringWriter salida = new StringWriter();
 	public Consola consola;

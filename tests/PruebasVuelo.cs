@@ -102,13 +102,28 @@ public class PruebasVuelo
 	public void F4_TakingOffAgainStopsTheSurvivorsStillOnTheirWay()
 	{
 		Partida p = new Partida("VueloAndroid");
-		p.Jugar("wait 2", "axis Vertical 0.5", "wait 1", "axis Vertical 0", "wait 1.5", "hold estiloBotonFrenar 1.6", "wait 1");
+		p.Jugar(Partida.despegarConAlgunosRecogidos);
 		ControladorDeJuego juego = Host.Buscar<ControladorDeJuego>();
 		int recogidos = juego.sobrevivientesRecogidos;
 		Assert.InRange(recogidos, 1, 2);
 		Assert.True(Navegador().velocidadActual > 5);
 		p.Jugar("wait 3");
 		Assert.Equal(recogidos, juego.sobrevivientesRecogidos);
+	}
+
+	[Fact]
+	public void F4_ResettingAnAreaMidRoundCountsItsCollectedOnceAndForgetsItsOldSurvivors()
+	{
+		Partida p = new Partida("VueloAndroid");
+		p.Jugar(Partida.despegarConAlgunosRecogidos);
+		ControladorDeJuego juego = Host.Buscar<ControladorDeJuego>();
+		int recogidos = juego.sobrevivientesRecogidos;
+		ControladorSobreviviente viejo = Host.Buscar<ControladorSobreviviente>();
+		viejo.area.ReiniciarArea();
+		Assert.Equal(recogidos, juego.sobrevivientesRecogidos);
+		// Landing again calls none of the survivors that the reset took away; the new one runs aboard.
+		Assert.Contains("text: Suvivors: 3/8\n", p.Jugar("hold estiloBotonFrenar 4", "show"));
+		Assert.Null(viejo.objetivo);
 	}
 
 	[Fact]
@@ -231,8 +246,9 @@ public class PruebasVuelo
 		float lejos = Vector3.Distance(seguidora.position, avion.position);
 		p.Jugar("wait 0.5");
 		Assert.True(Vector3.Distance(seguidora.position, avion.position) < lejos / 2);
-		Assert.Equal(Vector3.down, Partida.Objeto("FlechaAreaA").transform.forward);
-		Assert.Equal(Vector3.down, Partida.Objeto("FlechaAreaB").transform.forward);
+		// The arrows keep MirarAlPiso's default offset, 90 degrees: their tips (up) point at the floor.
+		Assert.Equal(Vector3.down, Partida.Objeto("FlechaAreaA").transform.up);
+		Assert.Equal(Vector3.down, Partida.Objeto("FlechaAreaB").transform.up);
 	}
 
 	private static void Caja(Vector3 donde, int capa, bool trigger)

@@ -17,6 +17,7 @@ public class AreaSobrevivientes : MonoBehaviour, IActivadoPorTrigger {
 	private Transform tAvion;
 	
 	private int sobrevivientesPendientes;
+	private bool reiniciando; // al reiniciar, los ya recogidos ya se contaron en el controlador
 	
 	// Use this for initialization
 	void Start () {
@@ -64,10 +65,16 @@ public class AreaSobrevivientes : MonoBehaviour, IActivadoPorTrigger {
 			for(int i = 0; i < cantidadSobrevivientes; i++)
 			{
 				if(sobrevivientes[i] != null)
+				{
+					avion.AvionHaAterrizado -= sobrevivientes[i].AvionAterriza;
+					avion.AvionHaDespegado -= sobrevivientes[i].AvionDespega;
 					GameObject.Destroy(sobrevivientes[i].gameObject);
+				}
 			}
 			sobrevivientes = null;  
+			reiniciando = true;
 			SpawnSobrevivientes();
+			reiniciando = false;
 		}
 	}
 	
@@ -134,7 +141,8 @@ public class AreaSobrevivientes : MonoBehaviour, IActivadoPorTrigger {
 			avion.AvionHaDespegado -= cs.AvionDespega;	
 		}
 		
-		controlador.sobrevivienteRecogido();
+		if(!reiniciando)
+			controlador.sobrevivienteRecogido();
 	}
 	
 	#endregion

@@ -112,7 +112,8 @@ public class ControladorSobreviviente : MonoBehaviour
         //Si no estamos tocando el suelo, miramos a dónde nos movemos, y no a donde apuntamos
         bool estaEnTierra = EstaEnTierra();
         if (estaEnTierra) {
-            _transformacionSobreviviente.rotation = Quaternion.LookRotation(direccionDeMovimiento);
+            if (direccionDeMovimiento != Vector3.zero)
+                _transformacionSobreviviente.rotation = Quaternion.LookRotation(direccionDeMovimiento);
             if (objetivo == null)
                 enabled = false;
         } else {

@@ -7,7 +7,7 @@ public class MirarAlPiso : MonoBehaviour {
 	public Vector3 offset = new Vector3(90,0,0);
 	
 	void Start () {
-		q = Quaternion.LookRotation(Vector3.down) * Quaternion.EulerAngles(offset.x,offset.y,offset.z);
+		q = Quaternion.LookRotation(Vector3.down) * Quaternion.Euler(offset.x,offset.y,offset.z);
 		estaTransformacion = transform;
 		
 	}

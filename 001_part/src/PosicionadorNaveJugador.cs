@@ -52,7 +52,7 @@ public class PosicionadorNaveJugador : MonoBehaviour
 	public bool estaEnPiso{ get{ return enPiso; } }
 	
 	public bool ajustarseATerreno{
-		get{ return enPiso; }
+		get{ return ajustarATerreno; }
 		set{ 
 			if(!ajustarATerreno && value){
 				NavegadorAvion navAvion = navegadorDeJugador.GetComponent<NavegadorAvion>();
@@ -197,7 +197,7 @@ public class PosicionadorNaveJugador : MonoBehaviour
 		comprobado = false;
 		int intentosMax = 100;
 		Vector3 posicionComprobacion = Vector3.zero;
-		Vector3 delta = Vector3.zero;
+		Vector3 delta = Vector3.up*alturaBusquedaTerreno/2;//para aumentar valor de terreno al que apuntar
 		//calculamos la altura del terreno bajo el avión
 		while(intentosMax>0 && (!comprobado)){
 			if(Physics.Raycast(posicionCalculo, -Vector3.up, out impactoNave, alturaBusquedaTerreno, capaImpacto)){
@@ -308,7 +308,8 @@ public class PosicionadorNaveJugador : MonoBehaviour
 			Quaternion rActual =rotacionSinRoll;
 			estaTransformacion.rotation = rotacionSinRoll;
 			Vector3 rResultante = alinearConTerreno();
-			estaTransformacion.rotation = Quaternion.Slerp(estaTransformacion.rotation, Quaternion.LookRotation(rResultante), Time.deltaTime*3);
+			if(rResultante != Vector3.zero)
+				estaTransformacion.rotation = Quaternion.Slerp(estaTransformacion.rotation, Quaternion.LookRotation(rResultante), Time.deltaTime*3);
 			
 			
 		}else{

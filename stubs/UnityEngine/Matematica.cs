@@ -96,15 +96,9 @@ namespace UnityEngine
 		/// Degrees; Z is applied first, then X, then Y.
 		public static Quaternion Euler(float x, float y, float z)
 		{
-			return EulerAngles(x * Mathf.Deg2Rad, y * Mathf.Deg2Rad, z * Mathf.Deg2Rad);
+			return AngleAxisRad(y * Mathf.Deg2Rad, Vector3.up) * AngleAxisRad(x * Mathf.Deg2Rad, Vector3.right) * AngleAxisRad(z * Mathf.Deg2Rad, Vector3.forward);
 		}
 		public static Quaternion Euler(Vector3 angulos) { return Euler(angulos.x, angulos.y, angulos.z); }
-
-		/// The same rotation as Euler, in radians.
-		public static Quaternion EulerAngles(float x, float y, float z)
-		{
-			return AngleAxisRad(y, Vector3.up) * AngleAxisRad(x, Vector3.right) * AngleAxisRad(z, Vector3.forward);
-		}
 
 		/// Euler angles in degrees, each in [0, 360), that give this rotation back through Euler.
 		public Vector3 eulerAngles
