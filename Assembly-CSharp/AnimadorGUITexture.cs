@@ -1,27 +1,25 @@
-public partial class AnimadorGUITexture : UnityEngine.MonoBehaviour
+using UnityEngine;
+
+public class AnimadorGUITexture : MonoBehaviour
 {
-    public UnityEngine.Texture2D[] texturas;
-    public float framesPorSegundo;
+    public Texture2D[] texturas;
+    public float framesPorSegundo = 10f;
     private float tiempoEspera;
     private float acum;
-    private int i;
-
-    public AnimadorGUITexture() {
-        framesPorSegundo = 10f;
-    }
+    private int indiceTextura;
 
     private void Start() {
     }
 
-    public UnityEngine.Texture2D obtenerTextura() {
+    public Texture2D obtenerTextura() {
         tiempoEspera = 1f / framesPorSegundo;
-        acum += UnityEngine.Time.deltaTime;
+        acum += Time.deltaTime;
         if (acum > tiempoEspera) {
             acum = 0f;
-            i = (i + 1) % texturas.Length;
+            indiceTextura = (indiceTextura + 1) % texturas.Length;
         }
 
-        return texturas[i];
+        return texturas[indiceTextura];
     }
 
     private void Update() {
