@@ -93,8 +93,7 @@ public class NavegadorAvion : MonoBehaviour
 
     private Vector3 FixAcceleration(Vector3 acceleration)
     {
-        Vector3 fixedAcceleration = quaternionDeCalibracion * acceleration;
-        return fixedAcceleration;
+        return quaternionDeCalibracion * acceleration;
     }
     
     
@@ -109,8 +108,8 @@ public class NavegadorAvion : MonoBehaviour
     
     public bool EstaDeCabeza() {
         float z = estaTransformacion.localEulerAngles.z;
-        if (estaTransformacion.localEulerAngles.z > 80) {
-            if (estaTransformacion.localEulerAngles.z < 280) {
+        if (z > 80) {
+            if (z < 280) {
                 return true;
             }
         }
@@ -161,7 +160,7 @@ public class NavegadorAvion : MonoBehaviour
 
     void Update()
     {
-        Vector3 d = estaTransformacion.position;
+        Vector3 posicionActual = estaTransformacion.position;
         
         Vector3 inputAceleration = Input.acceleration;
         Vector3 fixedAcceleration = FixAcceleration(inputAceleration);
@@ -254,8 +253,8 @@ public class NavegadorAvion : MonoBehaviour
                 direccionAvance = direccionAvance * vRot;
 
 
-                Vector3 posicionNueva = d + direccionAvance * Vector3.forward * velocidadActual;
-                estaTransformacion.position = Vector3.Lerp(d, posicionNueva, Time.deltaTime);
+                Vector3 posicionNueva = posicionActual + direccionAvance * Vector3.forward * velocidadActual;
+                estaTransformacion.position = Vector3.Lerp(posicionActual, posicionNueva, Time.deltaTime);
                 estaTransformacion.rotation = Quaternion.Slerp(estaTransformacion.rotation, direccionAvance, Time.deltaTime * 3);
             }
             else if (volando)
@@ -344,8 +343,8 @@ public class NavegadorAvion : MonoBehaviour
                 direccionAvance = direccionAvance * vRot;
 
 
-                Vector3 posicionNueva = d + direccionAvance * Vector3.forward * velocidadActual;
-                estaTransformacion.position = Vector3.Lerp(d, posicionNueva, Time.deltaTime);
+                Vector3 posicionNueva = posicionActual + direccionAvance * Vector3.forward * velocidadActual;
+                estaTransformacion.position = Vector3.Lerp(posicionActual, posicionNueva, Time.deltaTime);
                 estaTransformacion.rotation = Quaternion.Slerp(estaTransformacion.rotation, direccionAvance, Time.deltaTime * 3);
             
             

@@ -130,8 +130,6 @@ public class PosicionadorAvion : MonoBehaviour, IPosicionadorAvion {
 	// Update is called once per frame
 	void Update () {
 
-        var navegador = navegadorDeJugador.GetComponent<NavegadorAvion>();
-
         Vector3 posicionado = estaTransformacion.position;
 
         rayoProximidad = navegadorDeJugador.direccionAvance * Vector3.forward * 30;
@@ -215,8 +213,6 @@ public class PosicionadorAvion : MonoBehaviour, IPosicionadorAvion {
 
         indicadoresDeColision = chController.Move(posicionDefinitiva - estaTransformacion.position);
 
-	    NavegadorAvion navegador = navegadorDeJugador.GetComponent<NavegadorAvion>();
-
 	    if (estaEnTierraSinDelay)
 	    {
 		    iniciando = false;
@@ -225,13 +221,13 @@ public class PosicionadorAvion : MonoBehaviour, IPosicionadorAvion {
 
         if (estaEnTierra)
         {
-            navegador.SeguirAvionEnPiso(true);
+            navegadorDeJugador.SeguirAvionEnPiso(true);
 			dummyRotacion.rotation = rotacionSinRoll;
-			Vector3 alineacion = alinearConTerreno();
+			alinearConTerreno();
         }
         else
         {
-            navegador.SeguirAvionEnPiso(false);
+            navegadorDeJugador.SeguirAvionEnPiso(false);
             dummyRotacion.rotation = rotacionSinRoll;
             Vector3 alineacion = Vector3.zero;
 

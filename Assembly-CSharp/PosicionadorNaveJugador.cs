@@ -55,8 +55,7 @@ public class PosicionadorNaveJugador : MonoBehaviour
 		get{ return ajustarATerreno; }
 		set{ 
 			if(!ajustarATerreno && value){
-				NavegadorAvion navAvion = navegadorDeJugador.GetComponent<NavegadorAvion>();
-			    navAvion.SeguirAvionEnPiso(true);
+				navegadorDeJugador.SeguirAvionEnPiso(true);
 			}
 			
 			ajustarATerreno= value; 
@@ -226,7 +225,6 @@ public class PosicionadorNaveJugador : MonoBehaviour
 		
 		//lanzamos un rayo desde la posición del avión que indique si estamos próximos al terreno o no
 		RaycastHit impacto;
-			NavegadorAvion mINavAvion = navegadorDeJugador.GetComponent<NavegadorAvion>();
 			if(Physics.Raycast(posicionAvion, -estaTransformacion.up, out impacto ,9, capaImpacto)){//lanzamos el raycast para comprobar si se detecta colisión con el terreno
 				
 				if(!enPiso){
@@ -234,11 +232,11 @@ public class PosicionadorNaveJugador : MonoBehaviour
 				}
 				enPiso = true;
 				
-				mINavAvion.SeguirAvionEnPiso( true );
+				navegadorDeJugador.SeguirAvionEnPiso( true );
 			}else{//si no, quiere decir que no estamos tocando el suelo
 				enPiso = false;
 				ajustarATerreno = false;
-				mINavAvion.SeguirAvionEnPiso( false );
+				navegadorDeJugador.SeguirAvionEnPiso( false );
 			}
 		
 		
@@ -300,12 +298,9 @@ public class PosicionadorNaveJugador : MonoBehaviour
 		//actualizamos la posición del posicionador del avión, y comprobamos las posibles colisiones							
 		indicadoresDeColision = chController.Move(posResultanteSinRollVertical - estaTransformacion.position);//evita todas las colisiones, incluídas un terreno muy pronunciado
 		
-		NavegadorAvion avionN ;
-		avionN = navegadorDeJugador.GetComponent<NavegadorAvion>();
 		if(estaEnTierra){
-			avionN.SeguirAvionEnPiso(true);
+			navegadorDeJugador.SeguirAvionEnPiso(true);
 			enPiso = true;
-			Quaternion rActual =rotacionSinRoll;
 			estaTransformacion.rotation = rotacionSinRoll;
 			Vector3 rResultante = alinearConTerreno();
 			if(rResultante != Vector3.zero)
