@@ -114,7 +114,7 @@ public class ControladorDeJuego : MonoBehaviour
     public Camera CamaraActual
     {
         // camaraActual starts at 0 and is moved only by cambiarCamara.
-        get { Camera c = camaras[camaraActual].GetComponent<Camera>(); return c; }
+        get { return camaras[camaraActual].GetComponent<Camera>(); }
     }
 
     /// <summary>
@@ -250,21 +250,21 @@ public class ControladorDeJuego : MonoBehaviour
 	{
 		// Cycles through the cameras, e.g. with 3 cameras index 2 goes back to 0.
 		camaraActual = (camaraActual+1)%camaras.Length;
-        AudioListener to = null;
+        AudioListener oyente = null;
 		for(int i=0; i<camaras.Length;i++)
 		{
             // Every camera needs an AudioListener; only the active camera's listener stays
             // enabled, so exactly one listener is on.
-            to = camaras[i].GetComponent<AudioListener>();
+            oyente = camaras[i].GetComponent<AudioListener>();
 			if( i != camaraActual )
 			{
 				camaras[i].enabled = false;
-                to.enabled = false;
+                oyente.enabled = false;
 			}
 			else
 			{
 				camaras[i].enabled = true;
-                to.enabled = true;
+                oyente.enabled = true;
 			}
 		}
         // The camera named CamaraEnSitio is moved to the plane's position each time it is

@@ -39,9 +39,9 @@ public class ControladorMenus : MonoBehaviour
         {
             // Each entry must carry an IControladorMenu; its index in menus is the number
             // CambiarMenu takes.
-            IControladorMenu controlador = m.GetComponent(typeof(IControladorMenu)) as IControladorMenu;
-            controlador.establecerControlador(this);
-            controladores[i] = controlador as IControladorMenu;
+            IControladorMenu controladorMenu = m.GetComponent(typeof(IControladorMenu)) as IControladorMenu;
+            controladorMenu.establecerControlador(this);
+            controladores[i] = controladorMenu;
             i++;
         }
         // The menuActivo set before Start chooses the first menu drawn.

@@ -26,8 +26,8 @@ public class DetectarColision : MonoBehaviour
 	{
 		// A collider on layer 1 gives bit 2; a nonzero AND with the mask means that layer is
 		// deadly.
-		int levelBit = 1 << hit.gameObject.layer;
-		if((capas.value & levelBit) > 0)
+		int objectLayerMask = 1 << hit.gameObject.layer;
+		if((capas.value & objectLayerMask) > 0)
 		{
 			controlador.Explotar();
 			Debug.Log("BUUM");
